@@ -1,0 +1,36 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace BlazorApp.Tests;
+
+// The app's services as Program registers them, with MudBlazor's JavaScript calls answered loosely;
+// disposed asynchronously, as MudBlazor's services ask.
+public abstract class AppContext : BunitContext, IAsyncLifetime
+{
+    protected AppContext()
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        Program.AddServices(Services, "http://localhost/");
+    }
+
+    Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
+
+    Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
+}
+
+public class AppTests : AppContext
+{
+    [Theory]
+    [InlineData("validate", "Validation MudBlazor")]
+    [InlineData("jquerydatatables", "jquery Datatables")]
+    public void App_reaches_each_page_by_its_route(string route, string heading)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(route);
+
+        var app = Render<App>();
+
+        Assert.Equal(heading, app.Find("h3").TextContent);
+    }
+}
