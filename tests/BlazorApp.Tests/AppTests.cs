@@ -15,6 +15,13 @@ public abstract class AppContext : BunitContext, IAsyncLifetime
         Program.AddServices(Services, "http://localhost/");
     }
 
+    // The app, as Program's root component, opened at a route.
+    protected IRenderedComponent<App> Open(string route)
+    {
+        Services.GetRequiredService<NavigationManager>().NavigateTo(route);
+        return Render<App>();
+    }
+
     Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
 
     Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
@@ -27,9 +34,7 @@ public class AppTests : AppContext
     [InlineData("jquerydatatables", "jquery Datatables")]
     public void App_reaches_each_page_by_its_route(string route, string heading)
     {
-        Services.GetRequiredService<NavigationManager>().NavigateTo(route);
-
-        var app = Render<App>();
+        var app = Open(route);
 
         Assert.Equal(heading, app.Find("h3").TextContent);
     }

@@ -7,16 +7,10 @@ namespace BlazorApp.Tests;
 
 public class JQueryDataTablesTests : AppContext
 {
-    IRenderedComponent<App> OpenPage()
-    {
-        Services.GetRequiredService<NavigationManager>().NavigateTo("jquerydatatables");
-        return Render<App>();
-    }
-
     [Fact]
     public void Table_is_built_on_first_render_and_destroyed_on_leaving()
     {
-        OpenPage();
+        Open("jquerydatatables");
         Assert.Equal("sample-data/weather.json", JSInterop.VerifyInvoke("DataTables2.buildDataTable").Arguments.Single());
         JSInterop.VerifyNotInvoke("DataTables2.destroyDataTable");
 
@@ -34,7 +28,7 @@ public class JQueryDataTablesTests : AppContext
     [InlineData("20001", "sample-data/weather40000.json")]
     public void Refresh_loads_the_file_that_the_number_picks(string number, string url)
     {
-        var app = OpenPage();
+        var app = Open("jquerydatatables");
 
         app.Find("input").Change(number);
         app.FindAll("button").Single(button => button.TextContent.Contains("読込件数 更新")).Click();

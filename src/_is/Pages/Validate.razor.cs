@@ -113,7 +113,7 @@ public class Validate : ComponentBase
 		builder.AddAttribute(6, "Placeholder", "Date");
 		builder.AddAttribute(7, "Label", "Date");
 		builder.AddAttribute(8, "Editable", true);
-		builder.AddAttribute(9, "DisableToolbar", true);
+		builder.AddAttribute(9, "ShowToolbar", false);
 		builder.AddAttribute(10, "DisplayMonths", 2);
 		builder.AddAttribute(11, "Variant", _valiant);
 		builder.AddAttribute(12, "Margin", _margin);
