@@ -12,10 +12,10 @@ await builder.Build().RunAsync();
 
 public partial class Program
 {
-    // The services of the app, shared with the tests.
-    public static void AddServices(IServiceCollection services, string baseAddress)
-    {
-        services.AddScoped(sp => new HttpClient { BaseAddress = new Uri(baseAddress) });
-        services.AddMudServices();
-    }
+	// The services of the app, shared with the tests.
+	public static void AddServices(IServiceCollection services, string baseAddress)
+	{
+		services.AddScoped(sp => new HttpClient { BaseAddress = new Uri(baseAddress) });
+		services.AddMudServices();
+	}
 }

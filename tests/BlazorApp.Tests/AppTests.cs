@@ -9,33 +9,33 @@ namespace BlazorApp.Tests;
 // disposed asynchronously, as MudBlazor's services ask.
 public abstract class AppContext : BunitContext, IAsyncLifetime
 {
-    protected AppContext()
-    {
-        JSInterop.Mode = JSRuntimeMode.Loose;
-        Program.AddServices(Services, "http://localhost/");
-    }
+	protected AppContext()
+	{
+		JSInterop.Mode = JSRuntimeMode.Loose;
+		Program.AddServices(Services, "http://localhost/");
+	}
 
-    // The app, as Program's root component, opened at a route.
-    protected IRenderedComponent<App> Open(string route)
-    {
-        Services.GetRequiredService<NavigationManager>().NavigateTo(route);
-        return Render<App>();
-    }
+	// The app, as Program's root component, opened at a route.
+	protected IRenderedComponent<App> Open(string route)
+	{
+		Services.GetRequiredService<NavigationManager>().NavigateTo(route);
+		return Render<App>();
+	}
 
-    Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
+	Task IAsyncLifetime.InitializeAsync() => Task.CompletedTask;
 
-    Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
+	Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
 }
 
 public class AppTests : AppContext
 {
-    [Theory]
-    [InlineData("validate", "Validation MudBlazor")]
-    [InlineData("jquerydatatables", "jquery Datatables")]
-    public void App_reaches_each_page_by_its_route(string route, string heading)
-    {
-        var app = Open(route);
+	[Theory]
+	[InlineData("validate", "Validation MudBlazor")]
+	[InlineData("jquerydatatables", "jquery Datatables")]
+	public void App_reaches_each_page_by_its_route(string route, string heading)
+	{
+		var app = Open(route);
 
-        Assert.Equal(heading, app.Find("h3").TextContent);
-    }
+		Assert.Equal(heading, app.Find("h3").TextContent);
+	}
 }
