@@ -7,9 +7,9 @@ namespace BlazorApp.Tests;
 
 // The app's services as Program registers them, with MudBlazor's JavaScript calls answered loosely;
 // disposed asynchronously, as MudBlazor's services ask.
-public abstract class AppContext : BunitContext, IAsyncLifetime
+public abstract class AppTestContext : BunitContext, IAsyncLifetime
 {
-	protected AppContext()
+	protected AppTestContext()
 	{
 		JSInterop.Mode = JSRuntimeMode.Loose;
 		Program.AddServices(Services, "http://localhost/");
@@ -27,7 +27,7 @@ public abstract class AppContext : BunitContext, IAsyncLifetime
 	Task IAsyncLifetime.DisposeAsync() => DisposeAsync().AsTask();
 }
 
-public class AppTests : AppContext
+public class AppTests : AppTestContext
 {
 	[Theory]
 	[InlineData("validate", "Validation MudBlazor")]

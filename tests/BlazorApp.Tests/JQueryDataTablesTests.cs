@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BlazorApp.Tests;
 
-public class JQueryDataTablesTests : AppContext
+public class JQueryDataTablesTests : AppTestContext
 {
 	[Fact]
 	public void Table_is_built_on_first_render_and_destroyed_on_leaving()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BlazorApp.Tests;
 
-public class ValidateTests : AppContext
+public class ValidateTests : AppTestContext
 {
 	static IRenderedComponent<MudTextField<string>> MudField(IRenderedComponent<App> app, string label) =>
 		app.FindComponents<MudTextField<string>>().Single(field => field.Instance.Label == label);
