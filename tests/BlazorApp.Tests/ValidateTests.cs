@@ -39,7 +39,10 @@ public class ValidateTests : AppTestContext
 		app.FindComponents<MudSelect<Variant>>().Single().Find("div.mud-input-control-input-container div").Click();
 		app.FindAll(".mud-list-item").Single(item => item.TextContent.Trim() == "Outlined").Click();
 
-		Assert.All(app.FindComponents<MudTextField<string>>(), field => Assert.Equal(Variant.Outlined, field.Instance.Variant));
-		Assert.Equal(Variant.Outlined, app.FindComponent<MudDatePicker>().Instance.Variant);
+		app.WaitForAssertion(() =>
+		{
+			Assert.All(app.FindComponents<MudTextField<string>>(), field => Assert.Equal(Variant.Outlined, field.Instance.Variant));
+			Assert.Equal(Variant.Outlined, app.FindComponent<MudDatePicker>().Instance.Variant);
+		});
 	}
 }
