@@ -14,7 +14,7 @@ namespace BlazorApp.Pages;
 public class Validate : ComponentBase
 {
 	private OrderModel model = new OrderModel();
-	private Variant _valiant = Variant.Text;
+	private Variant _variant = Variant.Text;
 	private string _style = $"background:{Colors.Blue.Lighten5};";
 	private Margin _margin = Margin.Normal;
 
@@ -48,7 +48,7 @@ public class Validate : ComponentBase
 		builder.CloseComponent();
 		builder.AddMarkupContent(19, "\r\n\t");
 		builder.OpenRegion(20);
-		RenderSelect(builder, "Variant", _valiant, value => _valiant = value, Variant.Text, Variant.Outlined, Variant.Filled);
+		RenderSelect(builder, "Variant", _variant, value => _variant = value, Variant.Text, Variant.Outlined, Variant.Filled);
 		builder.CloseRegion();
 		builder.CloseElement();
 		builder.AddMarkupContent(21, "\r\n<br>\r\n<br>\r\n");
@@ -115,7 +115,7 @@ public class Validate : ComponentBase
 		builder.AddAttribute(8, "Editable", true);
 		builder.AddAttribute(9, "ShowToolbar", false);
 		builder.AddAttribute(10, "DisplayMonths", 2);
-		builder.AddAttribute(11, "Variant", _valiant);
+		builder.AddAttribute(11, "Variant", _variant);
 		builder.AddAttribute(12, "Margin", _margin);
 		builder.AddAttribute(13, "Date", model.Date);
 		builder.AddAttribute(14, "DateChanged", EventCallback.Factory.Create<DateTime?>(this, value => model.Date = value));
@@ -155,7 +155,7 @@ public class Validate : ComponentBase
 		builder.AddAttribute(1, "For", field);
 		builder.AddAttribute(2, "Label", label);
 		builder.AddAttribute(3, "Placeholder", placeholder);
-		builder.AddAttribute(4, "Variant", _valiant);
+		builder.AddAttribute(4, "Variant", _variant);
 		builder.AddAttribute(5, "Margin", _margin);
 		if (style != null)
 		{
